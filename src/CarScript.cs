@@ -509,6 +509,12 @@ public class CarScript : MonoBehaviour
 	}
 	
 	
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.transform.name == "Finish")
+			HUD_car.complete = true;
+	}
+	
 	void OnCollisionEnter(Collision collision)
 	{
 		DataStatic.flip = 3;

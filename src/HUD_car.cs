@@ -569,7 +569,7 @@ public class HUD_car : MonoBehaviour
 		if (complete)
 		{
 			GUI.enabled = !showUnlockNextWorld;
-			Meniu_all.writePrefs();
+			writePrefs();
 			setmaxdist(Mathf.Abs(levelbest));
 			print("TimeScale2");
 			Time.timeScale = 0.0f;
@@ -853,7 +853,7 @@ public class HUD_car : MonoBehaviour
 	
 	private void EndGame()
 	{   
-		Meniu_all.writePrefs();
+		writePrefs();
 		setmaxdist(Mathf.Abs(levelbest));
         GUI.DrawTexture(new Rect(Screen.width / 2 - 4 * screenw, Screen.height / 2 - 7 * screenh, 8 * screenw, 13 * screenh), game_over_simplu);
 		

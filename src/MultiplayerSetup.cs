@@ -132,12 +132,14 @@ public class MultiplayerSetup : MonoBehaviour
 	{	
 		haveOpp = true;
 		Debug.Log( "Player  connected from " + player.ipAddress + ":" + player.port );
+		networkView.RPC("LevelSetup", player, PlayerPrefs.GetString("RandomGen"));
 		
 	}
 	
 	void OnConnectedToServer( ) 
 	{	
 		Debug.Log( "Connected to server");
+		networkView.RPC("TellOurName", RPCMode.Server, playerName);
 		
 	}
 

@@ -35,7 +35,7 @@ public class Staticinfo
 			c.locked = false;
 			c.setTexture();
 		}
-		Meniu_all.writePrefs();
+		HUD_car.writePrefs();
 	}
 	public static void unlockAllScenes()
 	{
@@ -44,7 +44,7 @@ public class Staticinfo
 			c.locked = false;
 			c.setTexture();
 		}
-		Meniu_all.writePrefs();
+		HUD_car.writePrefs();
 	}
 	public static ArrayList getScenes()
 	{
@@ -56,7 +56,7 @@ public class Staticinfo
         {
 		    ((Scene)scenes[_index]).locked = false;
 
-		    Meniu_all.writePrefs();
+		    HUD_car.writePrefs();
         }
 	}
 	public static void unlockNextScene()
@@ -64,7 +64,7 @@ public class Staticinfo
         if(!Application.loadedLevelName.Contains("Editor"))
         {
 		    ((Scene)scenes[(Meniu_all.sceneSelected+1)]).locked = false;
-		    Meniu_all.writePrefs();
+		    HUD_car.writePrefs();
         }
 	}
 	

@@ -160,7 +160,7 @@ public class Teren : MonoBehaviour {
 		LastA = Piese_teren[2].transform.FindChild("Point_A").gameObject;
 		
 		int a;
-		for(int i=2;i<piese;i++)
+		for(int i=3;i<piese;i++)
 		{
 			a=Rand_piece();
 			Piese_teren[i]=(GameObject)Instantiate(Piese_teren_prefab[a]);
@@ -175,6 +175,8 @@ public class Teren : MonoBehaviour {
 		
 		Quaternion rotalt=new Quaternion(0.0f,0.7f,0.0f,0.7f);
         Vector3 pozalt = new Vector3(0.0f,29.1f,2.0f);
+		if(!Network.isServer)
+			Instantiate(Resources.Load(carUsed.pathToInstantiate()), pozalt, rotalt);
 		
 
 		

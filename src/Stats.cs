@@ -1,0 +1,4 @@
+public class Stats
+{
+	public static double CurrentTime;
+}
