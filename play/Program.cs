@@ -121,7 +121,7 @@ static class Program
 		HUD_car hud = car == null ? null : car.GetComponent<HUD_car>();
 		string state = hud == null ? "no car" : HUD_car.complete ? "world complete" : HUD_car.end_game ? "game over" : hud.pause_game ? "paused" : DataStatic.isonair ? "in the air" : "driving";
 		string labels = string.Join(" | ", Host.drawn.Where(d => d.kind == "label").Select(d => d.text.Replace("\n", " ")));
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} x={1:0.0} | {2} | coins={3} fuel={4:0} | {5}",
-			Application.loadedLevelName, car == null ? 0 : car.transform.position.x, labels, Meniu_all.coins, CarScript.fuel, state));
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} x={1:0.0} | {2} | level={3} coins={4} fuel={5:0} | {6}",
+			Application.loadedLevelName, car == null ? 0 : car.transform.position.x, labels, hud == null ? 0 : hud.lvlcurent, Meniu_all.coins, CarScript.fuel, state));
 	}
 }

@@ -132,7 +132,7 @@ public static class World
 	static WheelCollider Wheel(GameObject car, string name, float side, float along)
 	{
 		WheelCollider wheel = Child(car, name, new Vector3(side, -0.8f, along)).AddComponent<WheelCollider>();
-		wheel.radius = 0.4f;
+		wheel.radius = 0.3f;
 		wheel.suspensionDistance = 0.2f;
 		return wheel;
 	}
@@ -155,7 +155,7 @@ public static class World
 			script.wheelcoliders = new WheelCollider[] { script.FrontLeftWheel, script.FrontRightWheel, script.BackLeftWheel, script.BackRightWheel };
 			script.forcePointFront = Child(car, "ForcePointFront", new Vector3(0, 0, 1.5f));
 			script.forcePointBack = Child(car, "ForcePointBack", new Vector3(0, 0, -1.5f));
-			script.GearRatio = new float[] { 1.6f, 1.5f, 1.4f, 1.3f };
+			script.GearRatio = new float[] { 1.3f, 1.4f, 1.5f, 1.6f };
 			script.FrontP = Child(car, "FrontP", new Vector3(0, -1, 1.4f)).AddComponent<ParticleSystem>();
 			script.BackP = Child(car, "BackP", new Vector3(0, -1, -1.4f)).AddComponent<ParticleSystem>();
 			script.Head = Child(car, "Head", new Vector3(0, 0.9f, -0.3f));

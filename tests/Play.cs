@@ -53,7 +53,7 @@ static class Play
 	{
 		Fresh(threeD);
 		Assert.Null(global::World.Start(world, car));
-		Host.Frame();
+		Host.Run(0.04f);
 		return GameObject.FindGameObjectWithTag("Car");
 	}
 

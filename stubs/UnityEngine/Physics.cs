@@ -32,7 +32,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		internal bool wasGrounded = true;
+		internal bool wasGrounded = true, airborne;
 
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
@@ -75,8 +75,18 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque, brakeTorque, rpm;
 		public WheelFrictionCurve forwardFriction, sidewaysFriction;
-		public bool isGrounded { get; internal set; }
-		internal RaycastHit hit;
+		bool grounded, cast;
+
+		// Before its first step a wheel looks at the ground, so a car placed on it starts grounded.
+		public bool isGrounded
+		{
+			get
+			{
+				RaycastHit hit;
+				return cast ? grounded : Physics.Cast(transform.position, -Vector3.up, radius + suspensionDistance, attachedRigidbody, out hit);
+			}
+			internal set { grounded = value; cast = true; }
+		}
 	}
 
 	public static class Physics
@@ -181,16 +191,23 @@ namespace UnityEngine
 				RaycastHit hit;
 				w.isGrounded = Cast(w.transform.position, -Vector3.up, w.radius + w.suspensionDistance, rb, out hit);
 				if (!w.isGrounded) continue;
-				w.hit = hit;
 				ground = hit.collider;
 				lift = Math.Max(lift, w.radius - hit.distance);
 			}
 			if (ground != null)
 				HoldUp(rb, lift);
-			if (ground != null && !rb.wasGrounded)
-				rb.SendMessage("OnCollisionEnter", new Collision { collider = ground });
-			if (ground == null && rb.wasGrounded && wheels.Count > 0)
+			// Leaving the ground is the body's OnCollisionExit; the body meets the ground on the step
+			// after its wheels touch down, and that is its OnCollisionEnter.
+			if (ground == null && wheels.Count > 0 && !rb.airborne)
+			{
+				rb.airborne = true;
 				rb.SendMessage("OnCollisionExit", null);
+			}
+			if (ground != null && rb.airborne && rb.wasGrounded)
+			{
+				rb.airborne = false;
+				rb.SendMessage("OnCollisionEnter", new Collision { collider = ground });
+			}
 			rb.wasGrounded = ground != null;
 
 			List<BoxCollider> own = rb.gameObject.Hierarchy().SelectMany(g => g.components.OfType<BoxCollider>()).Where(b => !b.isTrigger).ToList();
