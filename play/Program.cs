@@ -96,6 +96,7 @@ static class Program
 			case "tap":
 				if (c.Length == 3) Host.Tap(new Vector2(F(c[1]), F(c[2])));
 				else if (!Host.Tap(string.Join(" ", c.Skip(1)))) Console.WriteLine("no button " + string.Join(" ", c.Skip(1)) + " on the screen");
+				Host.Run(0.04f);
 				return true;
 			case "screen":
 				foreach (Drawn d in Host.drawn) Console.WriteLine("  " + d);

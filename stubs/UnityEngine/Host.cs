@@ -81,9 +81,13 @@ namespace UnityEngine
 				if (c.owner.gameObject.destroyed) coroutines.Remove(c);
 				else if (c.resumeAt <= Time.time && c.frame != frame) Step(c);
 			drawing = new List<Drawn>();
-			GUI.enabled = true;
-			GUI.color = Color.white;
-			Each("OnGUI");
+			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList())
+			{
+				// each script's OnGUI starts with the GUI state reset
+				GUI.enabled = true;
+				GUI.color = Color.white;
+				if (b.enabled && !b.gameObject.destroyed) Call(b, "OnGUI", null);
+			}
 			drawn = drawing;
 			tap = null;
 			EndOfFrame();

@@ -156,7 +156,7 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} [{2:0},{3:0} {4:0}x{5:0}]{6}",
-				kind, kind == "label" ? "\"" + text + "\"" : texture ?? "-", rect.x, rect.y, rect.width, rect.height, enabled ? "" : " (disabled)");
+				kind, kind == "label" ? "\"" + text + "\"" : texture ?? "-", rect.x, rect.y, rect.width, rect.height, enabled || kind != "button" ? "" : " (disabled)");
 		}
 	}
 
