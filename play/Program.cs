@@ -41,6 +41,7 @@ static class Program
 			Host.ConnectedToServer();
 		}
 		Host.Frame();
+		if (Network.isServer || Network.isClient || editor != null) Track();
 		Status();
 
 		string line;
@@ -115,6 +116,13 @@ static class Program
 		return false;
 	}
 
+	// The pieces of the track in order, with where each starts.
+	static void Track()
+	{
+		Console.WriteLine("track " + string.Join(" ", Host.Objects.Where(g => g.name.StartsWith("Piesa_") && g.transform.parent == null)
+			.Select(g => string.Format(CultureInfo.InvariantCulture, "{0}@{1:0.00}", g.name.Replace("(Clone)", ""), g.transform.position.x))));
+	}
+
 	static void Status()
 	{
 		for (; sentShown < Host.sent.Count; sentShown++) Console.WriteLine("sent " + Host.sent[sentShown]);
@@ -122,7 +130,9 @@ static class Program
 		HUD_car hud = car == null ? null : car.GetComponent<HUD_car>();
 		string state = hud == null ? "no car" : HUD_car.complete ? "world complete" : HUD_car.end_game ? "game over" : hud.pause_game ? "paused" : DataStatic.isonair ? "in the air" : "driving";
 		string labels = string.Join(" | ", Host.drawn.Where(d => d.kind == "label").Select(d => d.text.Replace("\n", " ")));
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} x={1:0.0} | {2} | level={3} coins={4} fuel={5:0} | {6}",
-			Application.loadedLevelName, car == null ? 0 : car.transform.position.x, labels, hud == null ? 0 : hud.lvlcurent, Meniu_all.coins, CarScript.fuel, state));
+		GameObject camera = GameObject.Find("Main Camera");
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} x={1:0.0} camera={2:0.0} | {3} | level={4} coins={5} fuel={6:0} | {7}",
+			Application.loadedLevelName, car == null ? 0 : car.transform.position.x, camera == null ? 0 : camera.transform.position.x,
+			labels, hud == null ? 0 : hud.lvlcurent, Meniu_all.coins, CarScript.fuel, state));
 	}
 }

@@ -143,7 +143,7 @@ public static class World
 		Host.Prefab(path, car =>
 		{
 			car.tag = "Car";
-			car.AddComponent<Rigidbody>().mass = threeD ? 50 : 1000;
+			car.AddComponent<Rigidbody>().mass = threeD ? 100 : 1000;
 			car.AddComponent<BoxCollider>().size = new Vector3(4, 1.2f, 2);
 			car.AddComponent<AudioSource>();
 			CarScript script = car.AddComponent<CarScript>();
@@ -175,7 +175,7 @@ public static class World
 				drive.forcePointFront = script.forcePointFront;
 				drive.forcePointBack = script.forcePointBack;
 				drive.centerOfMass = script.Mass;
-				drive.GearRatio = new float[] { 4, 3.5f, 3, 2.5f, 2, 1.7f, 1.5f };
+				drive.GearRatio = new float[] { 1, 1.5f, 2, 2.5f, 3, 3.5f, 4 };
 			}
 		});
 	}

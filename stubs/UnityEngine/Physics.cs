@@ -184,18 +184,14 @@ namespace UnityEngine
 			if (turn > 1e-6f)
 				t.rotation = Quaternion.AngleAxis(turn * dt * Mathf.Rad2Deg, rb.angularVelocity) * t.rotation;
 
-			float lift = 0;
-			Collider ground = null;
-			foreach (WheelCollider w in wheels)
-			{
-				RaycastHit hit;
-				w.isGrounded = Cast(w.transform.position, -Vector3.up, w.radius + w.suspensionDistance, rb, out hit);
-				if (!w.isGrounded) continue;
-				ground = hit.collider;
-				lift = Math.Max(lift, w.radius - hit.distance);
-			}
+			Collider ground = Wheels(rb, wheels, 0);
 			if (ground != null)
-				HoldUp(rb, lift);
+			{
+				// upright again, the body rests on its lowest wheel
+				HoldUp(rb, 0);
+				Wheels(rb, wheels, 1);
+				Wheels(rb, wheels, 0);
+			}
 			// Leaving the ground is the body's OnCollisionExit; the body meets the ground on the step
 			// after its wheels touch down, and that is its OnCollisionEnter.
 			if (ground == null && wheels.Count > 0 && !rb.airborne)
@@ -220,6 +216,26 @@ namespace UnityEngine
 					if (!contacts.Contains((box, other)))
 						rb.SendMessage("OnCollisionEnter", new Collision { collider = other });
 				}
+		}
+
+		// Casts each wheel's ray, reaching further by slack; a wheel nearer the ground than its radius,
+		// or with slack the lowest one, moves the body so that it touches. Returns the ground if any.
+		static Collider Wheels(Rigidbody rb, List<WheelCollider> wheels, float slack)
+		{
+			float move = float.MinValue;
+			Collider ground = null;
+			foreach (WheelCollider w in wheels)
+			{
+				RaycastHit hit;
+				bool touches = Cast(w.transform.position, -Vector3.up, w.radius + w.suspensionDistance + slack, rb, out hit);
+				if (slack == 0) w.isGrounded = touches;
+				if (!touches) continue;
+				ground = hit.collider;
+				move = Math.Max(move, w.radius - hit.distance);
+			}
+			if (ground != null && (move > 0 || slack > 0))
+				rb.transform.position += new Vector3(0, move, 0);
+			return ground;
 		}
 
 		// A grounded body does not sink or fall, and turns the shortest way back upright.
