@@ -48,7 +48,6 @@ namespace UnityEngine
 		internal static Dictionary<string, object> values = new Dictionary<string, object>();
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
@@ -117,8 +116,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute, loop, playOnAwake = true;
 		public float volume = 1, pitch = 1;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; Played(clip); }
+		public void Play() { Played(clip); }
 		public void PlayOneShot(AudioClip oneShot) { Played(oneShot); }
 		void Played(AudioClip c) { if (!mute && c != null) Host.sounds.Add(c.name); }
 	}
