@@ -216,8 +216,8 @@ namespace UnityEngine
 				}
 		}
 
-		// Casts each wheel's ray, reaching further by slack; a wheel nearer the ground than its radius,
-		// or with slack the lowest one, moves the body so that it touches. Returns the ground if any.
+		// Casts each wheel's ray: without slack to find which wheels are grounded; with slack, reaching
+		// further, to rest the body on its lowest wheel. Returns the ground if any.
 		static Collider Wheels(Rigidbody rb, List<WheelCollider> wheels, float slack)
 		{
 			float move = float.MinValue;
@@ -231,7 +231,7 @@ namespace UnityEngine
 				ground = hit.collider;
 				move = Math.Max(move, w.radius - hit.distance);
 			}
-			if (ground != null && (move > 0 || slack > 0))
+			if (ground != null && slack > 0)
 				rb.transform.position += new Vector3(0, move, 0);
 			return ground;
 		}
