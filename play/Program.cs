@@ -79,6 +79,8 @@ static class Program
 
 	static bool Command(string[] c)
 	{
+		float x, y;
+		if (c.Length < (c[0] == "drag" ? 4 : c[0] == "tilt" ? 3 : c[0] == "up" || c[0] == "down" || c[0] == "wait" ? 2 : 1)) return false;
 		switch (c[0])
 		{
 			case "up": Hold("up", Screen.width * 0.75f, F(c[1])); return true;
@@ -95,7 +97,7 @@ static class Program
 				Host.touches.Clear();
 				return true;
 			case "tap":
-				if (c.Length == 3) Host.Tap(new Vector2(F(c[1]), F(c[2])));
+				if (c.Length == 3 && float.TryParse(c[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(c[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) Host.Tap(new Vector2(x, y));
 				else if (!Host.Tap(string.Join(" ", c.Skip(1)))) Console.WriteLine("no button " + string.Join(" ", c.Skip(1)) + " on the screen");
 				Host.Run(0.04f);
 				return true;

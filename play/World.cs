@@ -175,7 +175,7 @@ public static class World
 				drive.forcePointFront = script.forcePointFront;
 				drive.forcePointBack = script.forcePointBack;
 				drive.centerOfMass = script.Mass;
-				drive.GearRatio = new float[] { 1, 1.5f, 2, 2.5f, 3, 3.5f, 4 };
+				drive.GearRatio = new float[] { 6, 5.5f, 5, 4.5f, 4, 3.5f, 3 };
 			}
 		});
 	}

@@ -192,22 +192,22 @@ public class Car
 			name = "The Police";
 			break;
 		case 9:
-			name = "Truck";
+			name = "The Master";
 			break;
 		case 1:
-			name = "Hummer";
+			name = "Military Truck";
 			break;
 		case 8:
 			name = "The 4x4";
 			break;
 		case 2:
-			name = "Military Truck";
-			break;
-		case 3:
 			name = "School Bus";
 			break;
-		case 4:
+		case 3:
 			name = "Fire Truck";
+			break;
+		case 4:
+			name = "Big Truck";
 			break;
 		case 7:
 			name = "Sport Buggy";
@@ -216,7 +216,7 @@ public class Car
 			name = "Power Tractor";
 			break;
 		case 5:
-			name = "Big Truck";
+			name = "Military 4x4";
 			break;
 		default:
 			name = "-1";

@@ -120,6 +120,8 @@ public class CarScript3D : MonoBehaviour {
 
 		if((speed = ((BackLeftWheel.rpm + BackRightWheel.rpm)/2.0f) * GearRatio[CurrentGear]) < MaxEngineRPM) {	//50/50 Rear Wheel dirve
 						EngineRPM = speed;												//sa nu depaseasca max revolutii
+				} else {
+						EngineRPM = MaxEngineRPM;
 				}
 				ShiftGears ();										
 				if (move == 0) {
@@ -241,9 +243,9 @@ public class CarScript3D : MonoBehaviour {
 
 	public void OnCollisionExit () {
 		lastFrameRotation = transform.eulerAngles.x - lastRotation;
-		if(lastFrameRotation > 20){
+		if(lastFrameRotation > 180){
 			lastFrameRotation -= 360;
-		}else if(lastFrameRotation < -20){
+		}else if(lastFrameRotation < -180){
 			lastFrameRotation += 360 ;
 		}
 		flipRotation += lastFrameRotation;

@@ -175,7 +175,7 @@ public class HUD_car : MonoBehaviour
 		ambience = mmSfx.AddComponent("AudioSource") as AudioSource;
 		ambience.mute = Meniu_all.music;
         ambience.clip = Resources.Load("Sounds/Ambience - "+Application.loadedLevelName) as AudioClip;	
-        ambience.audio.loop = true;
+        ambience.loop = true;
 		ambience.Play();
 		
 		GameObject GameSound = new GameObject();
@@ -424,7 +424,7 @@ public class HUD_car : MonoBehaviour
 			CarScript.coinsPerLevel = 700.0f;
 		else if (lvlcurent >6 && lvlcurent <= 8)
 			CarScript.coinsPerLevel = 800.0f;
-		else if (lvlcurent > 8 && lvlcurent <= 10)
+		else if (lvlcurent > 8)
 			CarScript.coinsPerLevel = 900.0f;
 		
 		audios.PlayLevelComplete();

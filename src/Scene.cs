@@ -11,7 +11,7 @@ public class Scene
     public bool locked;
     public ArrayList levels = new ArrayList();
     public Texture2D button;
-    public Scene() { new Scene(-1,null, false, null,null,0); }
+    public Scene() : this(-1,null, false, null,new ArrayList(),0) { }
 
     public Scene(int _index, string _name, bool _locked, string _description, ArrayList _levels,int _cost )
     {

@@ -116,7 +116,7 @@ public class Staticinfo
 		{
 			foreach(Vector2 v in (ArrayList)checkpoints[k])
 			{
-				if((int)v.x==(int)positionX)
+				if(k==world && (int)v.x==(int)positionX)
 				return true;
 			}
 		}
@@ -199,7 +199,7 @@ public class Staticinfo
 	public static Vector2 getCheckpoint(string world)
 	{
 		if(checkpoints.Contains(world))
-			return (Vector2)checkpoints[world];
+			return (Vector2)((ArrayList)checkpoints[world])[0];
 		
 		return new Vector2(0,0);
 		

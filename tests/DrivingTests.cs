@@ -36,6 +36,8 @@ public class DrivingTests
 		Assert.Equal(-9.8f, Physics.gravity.y);
 		Assert.Equal("Mountain_Layer_A", GameObject.Find("Layer2").renderer.materials[0].mainTexture.name);
 		Assert.Equal("Mountain_sky", GameObject.Find("Cer").renderer.material.mainTexture.name);
+		Assert.True(HUD_car.ambience.loop);
+		Assert.False(GameObject.Find("SFX").audio.loop);
 	}
 
 	[Fact]

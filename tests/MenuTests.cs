@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,29 @@ public class MenuTests
 		Assert.Equal(0, car.transform.position.x, 1);
 		Assert.False(car.GetComponent<HUD_car>().pause_game);
 		Assert.NotEqual(string.Empty, PlayerPrefs.GetString("preferences"));
+	}
+
+	[Fact]
+	public void PlayTapsANameOfTwoWordsAndTurnsDownACommandWithoutItsSeconds()
+	{
+		Play.Fresh();
+		TextReader input = System.Console.In;
+		TextWriter output = System.Console.Out;
+		StringWriter shown = new StringWriter();
+		System.Console.SetIn(new StringReader("tap pause icon\nup\ntap pause_icon\nquit\n"));
+		System.Console.SetOut(shown);
+		try
+		{
+			Assert.Equal(0, typeof(World).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
+		}
+		finally
+		{
+			System.Console.SetIn(input);
+			System.Console.SetOut(output);
+		}
+		Assert.Contains("no button pause icon on the screen", shown.ToString());
+		Assert.Contains("commands: up S", shown.ToString());
+		Assert.EndsWith("paused" + System.Environment.NewLine, shown.ToString());
 	}
 
 	[Theory]

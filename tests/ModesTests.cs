@@ -150,10 +150,13 @@ public class ModesTests
 	[InlineData(280, "Good flip364")]
 	[InlineData(320, "Great flip512")]
 	[InlineData(400, "Awesome flip800")]
-	public void TheFlipScoreStepsWithTheTurn(float turn, string message)
+	[InlineData(0, null, 30)]
+	public void TheFlipScoreStepsWithTheTurn(float turn, string message, float pitchAtTakeOff = 0)
 	{
 		GameObject car = Play.Start(threeD: true);
 		typeof(CarScript3D).GetField("flipRotation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(car.GetComponent<CarScript3D>(), turn);
+		car.transform.Rotate(Vector3.right, pitchAtTakeOff);
+		car.SendMessage("OnCollisionExit", null);
 		car.SendMessage("OnCollisionEnter", new Collision { collider = Host.Objects.First(g => g.tag == "Teren").collider });
 		Host.Frame();
 		Assert.Equal(message, Host.drawn.Where(d => d.text != null && d.text.Contains("flip")).Select(d => d.text).FirstOrDefault());

@@ -29,6 +29,8 @@ public class ProgressTests
 		Assert.Equal("car_1", Staticinfo.getCar(1).button.name);
 		Assert.Equal("Prefabs/CAR_Jeep", Staticinfo.getCar(8).pathToInstantiate());
 		Assert.Equal("Engine", Staticinfo.getUpgrade(3, 0).name);
+		foreach (int i in new[] { 1, 2, 3, 4, 5, 9 })
+			Assert.Equal(Staticinfo.getCar(i).name, new Car(i, true, string.Empty).name);
 
 		Assert.Equal(8, Staticinfo.getScenes().Count);
 		Assert.Equal(new[] { "Mountain", "City", "Snow", "Desert", "Moon", "Forest", "Mars", "Get them all!" }, Staticinfo.getScenes().Cast<Scene>().Select(s => s.name));
@@ -37,6 +39,7 @@ public class ProgressTests
 		Assert.True(Staticinfo.getScene(4).locked);
 		Assert.Equal(170000, Staticinfo.getScene(4).cost);
 		Assert.Equal("teren_0b", Staticinfo.getScene(0).button.name);
+		Assert.Equal(-1, new Scene().index);
 	}
 
 	[Fact]
@@ -100,5 +103,10 @@ public class ProgressTests
 		Assert.Single(Staticinfo.getCheckpoints("Mountain"));
 		Assert.Equal(11, ((Vector2)Staticinfo.getCheckpoints("City")[0]).y);
 		Assert.Null(Staticinfo.getCheckpoints("Mars"));
+		Assert.Equal(new Vector2(120.5f, 31), Staticinfo.getCheckpoint("Mountain"));
+
+		// the same place in another world is a checkpoint of its own
+		Staticinfo.setCheckpoint("City", 120.2f, 10);
+		Assert.Equal(2, Staticinfo.getCheckpoints("City").Count);
 	}
 }
