@@ -139,33 +139,33 @@ public class CarScript : MonoBehaviour
 
 		coin = 0.0f;
 		
-		if(base.name.Contains("Jeep"))
+		if(name.Contains("Jeep"))
 		{
 			isJeep=true;
 			iscargroup=true;
 		}
-		if(base.name.Contains("Buggy"))
+		if(name.Contains("Buggy"))
 		{
 			isBuggy=true;
 			iscargroup=true;
 		}
-		if(base.name.Contains("Police"))
+		if(name.Contains("Police"))
 		{
 			isPolice=true;
 			iscargroup=true;
 		}
-		if(base.name.Contains("Bike"))
+		if(name.Contains("Bike"))
 		{
 			isBike=true;
 		}
-		if(base.name.Contains("Tractor"))
+		if(name.Contains("Tractor"))
 		{
 			isTractor = true;
 		}
 		
 		
 		
-		base.rigidbody.centerOfMass = Mass.transform.localPosition;
+		rigidbody.centerOfMass = Mass.transform.localPosition;
 		rotatieDebug = transform.rotation;
         pozitieDebug = transform.position;
 		

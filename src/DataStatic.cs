@@ -102,7 +102,7 @@ public class DataStatic : MonoBehaviour {
 		}
 		Object prefab = Resources.Load("Prefabs/floatingText");
 		GameObject fTextss = Instantiate(prefab, new Vector3(0,0 ,0), Quaternion.identity) as GameObject;
-		fTextss.SendMessage("Display", text + string.Empty);
+		fTextss.SendMessage("Display", text);
 		flip = 0;
 	}
 

@@ -134,7 +134,7 @@ public class EditorLoad : MonoBehaviour {
 	}
 	
 	void ReadMap(string Niv){
-		print (Niv+string.Empty);	
+		print (Niv);	
 		string[] record =  Niv.Split('#');
 		int marimetemp = int.Parse (record[1]);
 		print (marimetemp+string.Empty + pozitie_curenta);

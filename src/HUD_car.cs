@@ -164,7 +164,7 @@ public class HUD_car : MonoBehaviour
 		
 		Meniu_all.sound = bool.Parse(PlayerPrefs.GetString("sound", "false"));
 		mmSfx = new GameObject();
-		mmSfx.gameObject.name = "SFX";
+		mmSfx.name = "SFX";
 		mmSfx.AddComponent("AudioSource");
 		mmSfx.audio.mute = Meniu_all.sound;
 		mmSfx.audio.playOnAwake = false;
@@ -180,7 +180,7 @@ public class HUD_car : MonoBehaviour
 		
 		GameObject GameSound = new GameObject();
 		GameSound.name = "In Game Sound";
-		GameSound.gameObject.AddComponent("AudioSource");
+		GameSound.AddComponent("AudioSource");
 		GameSound.audio.clip = Resources.Load("Sounds/In Game Theme") as AudioClip;
 		GameSound.audio.loop=true;
 		GameSound.audio.volume = 0.2f;
@@ -509,7 +509,7 @@ public class HUD_car : MonoBehaviour
 							
             GUI.DrawTexture(new Rect(0.2f * screenw, 2.5f * screenh ,screenh, screenh),BTcoins);
             
-            GUI.Label(new Rect(1.3f * screenw, 2.5f * screenh, 2 * screenw, 2f * screenh), (Meniu_all.coins).ToString() ,distanceStyle);
+            GUI.Label(new Rect(1.3f * screenw, 2.5f * screenh, 2 * screenw, 2f * screenh), Meniu_all.coins.ToString() ,distanceStyle);
 			
 		
 	   
@@ -529,14 +529,14 @@ public class HUD_car : MonoBehaviour
 			if (ShowLevelUp)
 			{
 				GUI.color = Color.red;
-				GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3, screenh * 4), LevelUp + string.Empty,distanceStyle);
+				GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3, screenh * 4), LevelUp,distanceStyle);
 			}
 			
 			if (lvlshow && !ShowLevelUp)
 			{
 				
 					GUI.color = Color.red;
-					GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3, screenh * 4), "Level " + lvlcurent + string.Empty,distanceStyle);
+					GUI.Label(new Rect(screenw * 6.5f, screenh * 7, screenw * 3, screenh * 4), "Level " + lvlcurent,distanceStyle);
 				 
 			}
 		}	
@@ -640,7 +640,7 @@ public class HUD_car : MonoBehaviour
 				print("main menu");
 				Meniu_all.meniulevel = 0;
 				Meniu_all.fromGame = true;
-				Meniu_all.lastPlayedLevel = (int)Meniu_all.sceneSelected;
+				Meniu_all.lastPlayedLevel = Meniu_all.sceneSelected;
 				writePrefs();
 				Application.LoadLevel("Meniu");
 			}
@@ -882,7 +882,7 @@ public class HUD_car : MonoBehaviour
 			GetComponentInChildren<Kill>().CarR();
 			end_game = false;
 			Meniu_all.fromGame = true;
-			Meniu_all.lastPlayedLevel = (int)Meniu_all.sceneSelected;
+			Meniu_all.lastPlayedLevel = Meniu_all.sceneSelected;
 			Meniu_all.meniulevel = 0;
 			Application.LoadLevel("Meniu");
 		}

@@ -54,7 +54,7 @@ public class Teren : MonoBehaviour {
 			SaveMap();
 		}
 		else if(Network.isClient && randomgen!=string.Empty){
-			MonoBehaviour.print("ReadMap!+ "+randomgen);
+			print("ReadMap!+ "+randomgen);
 			havemap=true;
 			ReadMap(randomgen);		
 		}
@@ -191,7 +191,7 @@ public class Teren : MonoBehaviour {
 		randNr+=Piese_teren.Length;
 		for(int i=0;i<Piese_teren.Length;i++)
 		{		
-			randNr+=("#"+GetNumber(((Object)Piese_teren[i].gameObject.transform).name));
+			randNr+=("#"+GetNumber(Piese_teren[i].name));
 	
 		}
 		PlayerPrefs.SetString("RandomGen",randNr);
