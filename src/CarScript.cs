@@ -729,7 +729,7 @@ public class CarScript : MonoBehaviour
 	
 
 		Object flaoting = Resources.Load("Prefabs/floatingText");
-        GameObject textObject = Instantiate(flaoting, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject textObject = Instantiate(flaoting, Vector3.zero, Quaternion.identity) as GameObject;
         textObject.SendMessage("Display", textinfo);
 			
 			    

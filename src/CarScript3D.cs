@@ -237,7 +237,7 @@ public class CarScript3D : MonoBehaviour {
 
 	public void ShowMessage(string textinfo){
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, new Vector3(0,0 ,0), Quaternion.identity) as GameObject;
+		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 		fTextss.SendMessage("Display", textinfo);
 	}
 

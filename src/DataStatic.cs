@@ -101,7 +101,7 @@ public class DataStatic : MonoBehaviour {
 			Meniu_all.coins += 50;
 		}
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, new Vector3(0,0 ,0), Quaternion.identity) as GameObject;
+		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 		fTextss.SendMessage("Display", text);
 		flip = 0;
 	}
@@ -111,7 +111,7 @@ public class DataStatic : MonoBehaviour {
 		coin_Hit += 200;
 		Meniu_all.coins += 200;
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, new Vector3(0,0 ,0), Quaternion.identity) as GameObject;
+		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 		fTextss.SendMessage("Display", textinfo);
 		flip = 0;
 	}

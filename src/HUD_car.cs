@@ -140,8 +140,8 @@ public class HUD_car : MonoBehaviour
 		
 		GPGManager.authenticationSucceededEvent += authenticationSucceeded;
 		GPGManager.authenticationFailedEvent    += authenticationFailed;
-		descriptionStyle.normal.textColor = new Color(1f,1f,1f,1);
-		needMoreMoneyStyle.normal.textColor = new Color(1f,1f,1f,1);
+		descriptionStyle.normal.textColor = Color.white;
+		needMoreMoneyStyle.normal.textColor = Color.white;
 		
 		coinsStyle.font = Resources.Load("Grafica/Hud/Fonturi/Barthowheel_Regular") as Font;
 		coinsStyle.normal.textColor = Color.yellow;
@@ -1039,7 +1039,7 @@ public class HUD_car : MonoBehaviour
 	private void ShowMessage(string textinfo)
 	{
 		Object o = Resources.Load("Prefabs/floatingText");
-		GameObject prefabInstance = Instantiate(o, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		GameObject prefabInstance = Instantiate(o, Vector3.zero, Quaternion.identity) as GameObject;
 		prefabInstance.SendMessage("Display", textinfo );
 		
 	}
