@@ -728,8 +728,8 @@ public class CarScript : MonoBehaviour
 		print("flip????/");
 	
 
-		Object flaoting = Resources.Load("Prefabs/floatingText");
-        GameObject textObject = Instantiate(flaoting, Vector3.zero, Quaternion.identity) as GameObject;
+		Object prefab = Resources.Load("Prefabs/floatingText");
+        GameObject textObject = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
         textObject.SendMessage("Display", textinfo);
 			
 			    

@@ -237,8 +237,8 @@ public class CarScript3D : MonoBehaviour {
 
 	public void ShowMessage(string textinfo){
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-		fTextss.SendMessage("Display", textinfo);
+		GameObject floatingText = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		floatingText.SendMessage("Display", textinfo);
 	}
 
 	public void OnCollisionExit () {

@@ -27,7 +27,7 @@ public class DataStatic : MonoBehaviour {
 	public static WheelCollider WC_3;
 	public static WheelCollider WC_4;
 
-	private JointSpring Test;						//salvez suspensie
+	private JointSpring suspension;						//salvez suspensie
 
 	private float stat_time;
 	private float end_time;
@@ -38,8 +38,8 @@ public class DataStatic : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Test.damper = 500;
-		Test.spring = 10000;
+		suspension.damper = 500;
+		suspension.spring = 10000;
 
 		coin_Hit = 0;
 
@@ -77,10 +77,10 @@ public class DataStatic : MonoBehaviour {
 		}
 
 		if(flip == 1){
-			ShowMessage2(" Backflip ");
+			ShowFlipMessage(" Backflip ");
 		}
 		if(flip == 2){
-			ShowMessage2(" Flip ");
+			ShowFlipMessage(" Flip ");
 		}
 	}
 
@@ -101,18 +101,18 @@ public class DataStatic : MonoBehaviour {
 			Meniu_all.coins += 50;
 		}
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-		fTextss.SendMessage("Display", text);
+		GameObject floatingText = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		floatingText.SendMessage("Display", text);
 		flip = 0;
 	}
 
-	public void ShowMessage2(string textinfo){
+	public void ShowFlipMessage(string textinfo){
 		HUD_car.audios.PlayAirTimeBonus();
 		coin_Hit += 200;
 		Meniu_all.coins += 200;
 		Object prefab = Resources.Load("Prefabs/floatingText");
-		GameObject fTextss = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-		fTextss.SendMessage("Display", textinfo);
+		GameObject floatingText = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+		floatingText.SendMessage("Display", textinfo);
 		flip = 0;
 	}
 }

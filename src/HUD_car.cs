@@ -108,7 +108,7 @@ public class HUD_car : MonoBehaviour
 	private bool          setCheckpoint;
 	private bool          showCheckpointWarning;
 	private bool          showUnlockNextWorld;
-	private Scene         S;
+	private Scene         lastPlayedScene;
 	
 	public GUIStyle       descriptionStyle;
 	public GUIStyle       needMoreMoneyStyle;
@@ -451,7 +451,7 @@ public class HUD_car : MonoBehaviour
 	public static AudioScript audios;
 	
 	private float purchaseid;
-	int shlvl;
+	int nextLevelDistance;
 	public float xx;
 	public float yy;
 	public static bool disableGui;
@@ -498,10 +498,10 @@ public class HUD_car : MonoBehaviour
 				   levelbest = (int) (Pozitie_max - Pozitie_start);
 			
 			if (oldlevel < 6)
-					shlvl = (oldlevel + 1) * 150;
+					nextLevelDistance = (oldlevel + 1) * 150;
 				else
-					shlvl = 900 + (oldlevel - 5) * 200;
-			GUI.Label(new Rect(1.3f * screenw, 0.25f * screenh, 7 * screenw, 2f * screenh), Mathf.Abs(transform.position.x - Pozitie_start).ToString("0") + " m/" + shlvl + "m (Best: " + levelbest +")",distanceStyle);
+					nextLevelDistance = 900 + (oldlevel - 5) * 200;
+			GUI.Label(new Rect(1.3f * screenw, 0.25f * screenh, 7 * screenw, 2f * screenh), Mathf.Abs(transform.position.x - Pozitie_start).ToString("0") + " m/" + nextLevelDistance + "m (Best: " + levelbest +")",distanceStyle);
 			
 			GUI.DrawTexture(new Rect(0.15f * screenw, 1.15f * screenh, 1.2f * screenh, 1.2f * screenh), time_icon);
 			                
@@ -602,7 +602,7 @@ public class HUD_car : MonoBehaviour
 					GUI.depth = 0;
 					print("next level");
 					Meniu_all.sceneSelected ++;
-                    S = (Scene)Staticinfo.scenes[Meniu_all.lastPlayedLevel];
+                    lastPlayedScene = (Scene)Staticinfo.scenes[Meniu_all.lastPlayedLevel];
 					Meniu_all.cadru_simplu      = (Texture2D)Resources.Load("Grafica/Meniu/Unlock/cadru_simplu");
 					Meniu_all.background_75     = (Texture2D)Resources.Load("Grafica/Meniu/Unlock/background_75");
 		            Meniu_all.selectedCarTex    = Resources.Load("Grafica/Meniu/Meniu_Poze_Teren2/teren_" + Meniu_all.sceneSelected+"b")  as Texture;
@@ -688,7 +688,7 @@ public class HUD_car : MonoBehaviour
 		
 		if (showUnlockNextWorld)
 		{
-			Meniu_2();
+			UnlockNextWorldMenu();
 		}
 		
 		GUIUtility.RotateAroundPivot(rot, new Vector2(220 * screenx + 64 * screenx + 2.5f , 530 * screeny + 64 * screeny + 3.5f));
@@ -760,7 +760,7 @@ public class HUD_car : MonoBehaviour
 		
     }
 	
-	private void Meniu_2()
+	private void UnlockNextWorldMenu()
 	{
 
 		GUI.enabled = true;
