@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 world start, J2 drive, J3 HUD.
+// The world start, driving and the HUD.
 public class DrivingTests
 {
 	static List<GameObject> Pieces()

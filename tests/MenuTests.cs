@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 pause, J8 game over and the checkpoint purchase, J9 world complete, J14 rate dialog.
+// The pause menu, game over and the checkpoint purchase, the world complete screen, the rate dialog.
 public class MenuTests
 {
 	static GameObject GameOver()

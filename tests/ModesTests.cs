@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J11 multiplayer, J12 editor track, J13 3D car.
+// Multiplayer, the editor track and the 3D car.
 public class ModesTests
 {
 	static GameObject Networked(bool server, string map = null)

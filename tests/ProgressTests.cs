@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J10: the progress data the game keeps.
+// The progress data the game keeps.
 public class ProgressTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J4 levels and best distance, J5 coins and fuel, J6 air time and flips.
+// Levels and the best distance, coins and fuel, air time and flips.
 public class RunTests
 {
 	static void DriveTo(GameObject car, float x)
